@@ -56,9 +56,19 @@ public class CALRERAGameCenter : MonoBehaviour
 	}
 
 	void ReportAchievement( string aname, float val ) {
+		Social.ReportProgress( aname, val, ( bool success ) => {
+			if( success ) {
+				achievementFinishedStoring( aname );
+			}
+		} );
 	}
 
 	void ReportScore( long val, string rname ) {
+		Social.ReportScore( val, rname, ( bool success ) => {
+			if( success ) {
+				scoreFinishedStoring( rname );
+			}
+		} );
 	}
 	
 	void PostDirtyAchievments() {
@@ -498,6 +508,11 @@ public class CALRERAGameCenter : MonoBehaviour
 	void Start () {
 		
 		playerLoggedIn = false;
+		Social.localUser.Authenticate( ( bool success ) => {
+			if( success ) {
+				playerAuthed();
+			}
+		} );
 	}
 	
 	void GameCircleScoreSucceededCB( string val ) {

@@ -545,7 +545,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
 				}
 				break;
 			case 1:
-				if(!lockedReelList.Contains(1))
+				if(!lockedReelList.Contains(3))
 				{
 					if(UnityEngine.Random.Range(0, 10) >= 5)
 					{

@@ -1,0 +1,9 @@
+public class Bank
+{
+	public long CurrentCredits = 0;
+
+	public void AddCredits(long credits)
+	{
+		CurrentCredits += credits;
+	}
+};
