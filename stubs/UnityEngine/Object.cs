@@ -42,10 +42,6 @@ namespace UnityEngine {
 		public T GetComponent<T>() where T : Component {
 			return gameObject.GetComponent<T>();
 		}
-
-		public T[] GetComponentsInChildren<T>() where T : Component {
-			return gameObject.GetComponentsInChildren<T>();
-		}
 	}
 
 	public class Behaviour : Component {

@@ -22,10 +22,6 @@ namespace UnityEngine {
 			z = z_;
 		}
 
-		public static Vector3 zero {
-			get { return new Vector3( 0, 0, 0 ); }
-		}
-
 		public static Vector3 operator +( Vector3 a, Vector3 b ) {
 			return new Vector3( a.x + b.x, a.y + b.y, a.z + b.z );
 		}
