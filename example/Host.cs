@@ -12,4 +12,14 @@ public static class Host {
 		Time.deltaTime = deltaTime;
 		Send( "Update" );
 	}
+
+	// frames until the FSM disables itself (or maxFrames ran); the player presses the spin button every two seconds
+	public static void PlayRound( ReelControlFSM fsm, int maxFrames ) {
+		for( int frame = 0; fsm.enabled && frame < maxFrames; ++frame ) {
+			if( !fsm.automaticPlay && frame % 20 == 0 ) {
+				fsm.SpinButtonPressed();
+			}
+			Frame( 0.1f );
+		}
+	}
 }

@@ -3,9 +3,6 @@ using UnityEngine;
 
 // Plays one free-spin round: example [freeSpins] [--auto] [--moon]
 public static class Program {
-	const float kFrameSeconds = 0.1f;
-	const int kFramesBetweenPresses = 20;
-
 	public static void Main( string[] args ) {
 		CALRERAGameCenter gc = Scene.BuildGameCenter();
 		WitchFreeSpinFSM fsm = Scene.BuildFreeSpinFSM<WitchFreeSpinFSM>();
@@ -17,13 +14,7 @@ public static class Program {
 		Host.Send( "Start" );
 		Console.WriteLine( "records before the round: " + Records( gc ) );
 
-		// the player presses the spin button every two seconds
-		for( int frame = 0; fsm.enabled; ++frame ) {
-			if( !fsm.automaticPlay && frame % kFramesBetweenPresses == 0 ) {
-				fsm.SpinButtonPressed();
-			}
-			Host.Frame( kFrameSeconds );
-		}
+		Host.PlayRound( fsm, int.MaxValue );
 		Host.Send( "OnApplicationPause", true );
 
 		Console.WriteLine( "credits won: " + fsm.GetCreditsWon() );

@@ -27,14 +27,8 @@ public abstract class SceneTest : IDisposable {
 		}
 	}
 
-	// frames until the FSM disables itself, a press every two seconds unless it plays itself
 	protected static void PlayRound( ReelControlFSM fsm ) {
-		for( int frame = 0; fsm.enabled && frame < 10000; ++frame ) {
-			if( !fsm.automaticPlay && frame % 20 == 0 ) {
-				fsm.SpinButtonPressed();
-			}
-			Host.Frame( 0.1f );
-		}
+		Host.PlayRound( fsm, 10000 );
 	}
 }
 
