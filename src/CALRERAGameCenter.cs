@@ -73,7 +73,7 @@ public class CALRERAGameCenter : MonoBehaviour
 	
 	void PostDirtyAchievments() {
 
-		foreach( KeyValuePair<ESymbols, CountSent> kv in achievementMap ) {
+		foreach( KeyValuePair<ESymbols, CountSent> kv in new List<KeyValuePair<ESymbols, CountSent>>( achievementMap ) ) {
 			if( kv.Value.count > 0 ) {
 				if( kv.Value.dirty ) {
 					ReportAchievement( symbolAchievementStringMap[ kv.Key ] , 100 );
@@ -82,7 +82,7 @@ public class CALRERAGameCenter : MonoBehaviour
 			}
 		}
 
-		foreach( KeyValuePair<ESymbols, CountSent> kv in oneLineAchievementMap ) {
+		foreach( KeyValuePair<ESymbols, CountSent> kv in new List<KeyValuePair<ESymbols, CountSent>>( oneLineAchievementMap ) ) {
 			{
 				if( kv.Value.count > 0 ) {
 					if( kv.Value.dirty ) {
