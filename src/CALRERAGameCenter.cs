@@ -177,8 +177,7 @@ public class CALRERAGameCenter : MonoBehaviour
 		
 		long low = PlayerPrefs.GetInt( lowStr, (int) ( defVal & 0xffffffff ) ) & 0xffffffff;
 		long high = PlayerPrefs.GetInt( highStr, (int) ( defVal >> 32 ) ) & 0xffffffff;
-		long lrlt = high << 32 | low;
-		return lrlt;
+		return high << 32 | low;
 	}
 	
 	public static void SetInt32( string keyName, int val ) {
@@ -453,13 +452,12 @@ public class CALRERAGameCenter : MonoBehaviour
 	}
 	
 	bool HasValidAchievementData() {
-		bool retVal = true;
 		foreach( KeyValuePair<ESymbols, string> kv in symbolAchievementStringMap ) {
 			if( !HasValidPrefs( kv.Value ) ) {
 				return false;
 			}
 		}
-		return retVal;
+		return true;
 	}
 	
 	
