@@ -396,7 +396,7 @@ public class CALRERAGameCenter : MonoBehaviour
 	}
 	
 	public bool PostOneLineAchievement( ESymbols sym ) {
-		if( ( int ) sym < ( int ) ESymbols.eSymH3 || ( int ) sym > ( int ) ESymbols.eSymH5 ){
+		if( sym < ESymbols.eSymH3 || sym > ESymbols.eSymH5 ){
 			return false;
 		}
 

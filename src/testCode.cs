@@ -38,7 +38,7 @@ public class testCode : MonoBehaviour
 			
 			for(int j = 0; j < 5; j++)
 			{
-				stops.Add( (int)UnityEngine.Random.Range(0, NUM_STOPS[j]));
+				stops.Add( UnityEngine.Random.Range(0, NUM_STOPS[j]));
 			}
 			
 			ev.SetStopsAndBet(stops, 25, 1, 1);
