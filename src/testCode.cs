@@ -36,7 +36,7 @@ public class testCode : MonoBehaviour
 			coinIn += 25;
 			List<int> stops = new List<int>();
 			
-			for(int j = 0; j < 5; j++)
+			for(int j = 0; j < Evaluator.cNumReels; j++)
 			{
 				stops.Add( UnityEngine.Random.Range(0, NUM_STOPS[j]));
 			}
