@@ -181,7 +181,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
 		BonusCreditAward bonusCreditAwardState = new BonusCreditAward();
 		EmptyState stateEmpty = new EmptyState();
 		WaitState waitHalfSecondState = new WaitState(0.5f);
-		WaitState waitOneSecondState = new WaitState(1.5f);
+		WaitState waitOneAndAHalfSecondState = new WaitState(1.5f);
 		WitchWildState witchWildState = new WitchWildState();
 		WitchSteamState witchSteamState = new WitchSteamState();
 		WitchEvalState witchEvalState = new WitchEvalState();
@@ -189,7 +189,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
 		EmptyState stateEmpty2 = new EmptyState();
 		ShowNumFreeSpins numFreeSpinState = new ShowNumFreeSpins();
 		AddFreeSpinState freeSpinAddState = new AddFreeSpinState();
-		WaitState waitThreeSecondState = new WaitState(2.0f);
+		WaitState waitTwoSecondState = new WaitState(2.0f);
 		AwardFreeSpinsState awardFreeSpinsState = new AwardFreeSpinsState();
 		ClearLockReelState clearLockReelState = new ClearLockReelState();
 		
@@ -205,11 +205,11 @@ public class WitchFreeSpinFSM : ReelControlFSM
 		fsm.AddState(bonusCreditAwardState);
 		fsm.AddState(stateEmpty);
 		fsm.AddState(freeSpinAddState);
-		fsm.AddState(waitThreeSecondState);
+		fsm.AddState(waitTwoSecondState);
 		fsm.AddState(witchWildState);
 		fsm.AddState(spinWheelState);
 		fsm.AddState(stateEmpty2);
-		fsm.AddState(waitOneSecondState);
+		fsm.AddState(waitOneAndAHalfSecondState);
 		fsm.AddState(witchSteamState);
 		fsm.AddState(witchEvalState);
 		fsm.AddState(awardFreeSpinsState);
@@ -244,12 +244,12 @@ public class WitchFreeSpinFSM : ReelControlFSM
 
 		awardFreeSpinsState.AddTransition(TimerWaitTransition, evalState);
 
-		waitOneSecondState.AddTransition(TimerWaitTransition, readyState);
+		waitOneAndAHalfSecondState.AddTransition(TimerWaitTransition, readyState);
 
 		witchWildState.AddTransition(BucketsDumpedTransition, witchSteamState);		
 		witchSteamState.AddTransition(TimerWaitTransition, witchEvalState);
 		witchEvalState.AddTransition(CreditWinTransition, cycleResultsState);
-		witchEvalState.AddTransition(NoWinWitchFSTransition, waitOneSecondState);
+		witchEvalState.AddTransition(NoWinWitchFSTransition, waitOneAndAHalfSecondState);
 		
 		cycleResultsState.AddTransition(CycleWaitTransition, readyState);
 		
